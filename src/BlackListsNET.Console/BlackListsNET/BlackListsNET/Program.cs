@@ -7,7 +7,6 @@ using LORVAVEX.PROCNASA.DataAccess;
 using LORVAVEX.MINETRA.CoreFoundation.Estuder;
 using LORVAVEX.MINETRA.CoreFoundation.Estuder.EntityObjects;
 using LORVAVEX.Forms.xLN;
-using LORVAVEX.MINETRA.CoreFoundation.Estuder.Identifiers;
 using BlackListsNET.Forms;
 using BlackListsNET.Classes;
 
