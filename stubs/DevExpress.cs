@@ -299,7 +299,6 @@ namespace DevExpress.XtraGrid
     {
         public GridControl()
         {
-            ReadOnly = false;
             AllowUserToAddRows = false;
             AllowUserToDeleteRows = false;
         }

@@ -74,13 +74,12 @@ namespace BlackListsNET.Tests
                 while (!Volatile.Read(ref done))
                 {
                     Thread.Sleep(300);
-                    if (savePath != null && Shown("Save"))
-                    {
-                        Xdotool("type \"" + savePath + "\"");
-                        savePath = null;
-                    }
-                    else if (!Shown("OK")) continue;
+                    bool saveDialog = savePath != null && Shown("Save");
+                    if (!saveDialog && !Shown("OK")) continue;
+                    Thread.Sleep(500);
+                    if (saveDialog) Xdotool("type \"" + savePath + "\"");
                     else messages++;
+                    savePath = saveDialog ? null : savePath;
                     Xdotool("key Return");
                     Thread.Sleep(1000);
                 }

@@ -20,6 +20,7 @@ namespace BlackListsNET.Tests
                     {
                         if (Shown("BlackListsNET")) return true;
                         if (!Shown("OK")) continue;
+                        Thread.Sleep(500);
                         Xdotool("key Return");
                         Assert.True(program.WaitForExit(10000));
                         return false;

@@ -3,7 +3,6 @@ using LORVAVEX.PROCNASA;
 using LORVAVEX.PROCNASA.DataAccess;
 using PdfSharpCore.Drawing;
 using PdfSharpCore.Pdf;
-using System;
 using System.Data;
 using System.IO;
 using System.Linq;
