@@ -159,7 +159,7 @@ namespace LORVAVEX.PROCNASA.DataAccess
         }
 
         /// <summary>T-SQL a MariaDB (modo MSSQL): sin [dbo]., select into #t, STUFF/FOR XML PATH, ISNULL, LEN.</summary>
-        public static string Map(string statement)
+        static string Map(string statement)
         {
             statement = Regex.Replace(statement, @"\[dbo\]\.", "", RegexOptions.IgnoreCase);
             statement = Regex.Replace(statement, @"^\s*select\s+(.*?)\binto\s+#(\w+)", "create temporary table $2 as select $1", RegexOptions.IgnoreCase | RegexOptions.Singleline);
