@@ -34,7 +34,7 @@ namespace BlackListsNET.Tests
         [Fact]
         public void VerOpensTheCheckedInvoiceThroughASecondProgram()
         {
-            GLOBAL.gUsuario = CLS_USUARIO.GetUsuaurioByLogin_("usuario");
+            GLOBAL.gUsuario = CLS_USUARIO.GetUsuaurioByLogin_("ana");
             foreach (string ending in new[] { ".xml", ".pdf" }) File.Delete(Path.Combine(Path.GetTempPath(), Second + ending));
             Forms.InvoicesPaymentsForm form = Open("Proveedores", "PRO990101XY1");
             Check(form, Second);

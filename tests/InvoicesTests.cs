@@ -24,7 +24,8 @@ namespace BlackListsNET.Tests
             Assert.Equal(new[] { "| Acero", "| Tornillos | Tuercas" }, Rows(form, "Conceptos"));
             Assert.Equal(new[] { "0.00", "100.00" }, Rows(form, "ISR"));
             Assert.Equal(new[] { "0.00", "106.67" }, Rows(form, "IVA_RETENIDO"));
-            Assert.Equal(new[] { "0.00", "80.00" }, Rows(form, "IEPS"));
+            Assert.Equal(new[] { "30.00", "80.00" }, Rows(form, "IEPS"));
+            Assert.Equal(new[] { "0.00", "160.00" }, Rows(form, "IVA_TRASLADADO"));
 
             form = Open("Clientes", "PRO990101XY1");
             Assert.Equal(new[] { "AAAAAAAA-0000-0000-0000-000000000004" }, Rows(form, "UUID"));

@@ -84,11 +84,16 @@ namespace BlackListsNET.Forms
             {
                 MessageToSplash("Por favor espere...", "");
                 Process _procLorvavex = new Process();
-                _procLorvavex.StartInfo.FileName = "cmd.exe";
-                var Arguments = $"/C \"{System.Windows.Forms.Application.StartupPath + @"\BlackListsNET.exe"}\" { GLOBAL.gUsuario.Login} { GLOBAL.gUsuario.Password} { Funcion} { Project} { Parametros } ";
+                _procLorvavex.StartInfo.FileName = Path.Combine(System.Windows.Forms.Application.StartupPath, "BlackListsNET.exe");
+                // La clave no va en la linea de comandos: "-" indica que se lee de la entrada estandar
+                var Arguments = $"{ GLOBAL.gUsuario.Login} - { Funcion} { Project} { Parametros } ";
                 _procLorvavex.StartInfo.Arguments = Arguments;
                 _procLorvavex.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                _procLorvavex.StartInfo.UseShellExecute = false;
+                _procLorvavex.StartInfo.RedirectStandardInput = true;
                 _procLorvavex.Start();
+                _procLorvavex.StandardInput.WriteLine(GLOBAL.gUsuario.Password);
+                _procLorvavex.StandardInput.Close();
             }
             catch (Exception e1)
             {
@@ -330,13 +335,14 @@ namespace BlackListsNET.Forms
                         MessageToSplash("Por favor espere...", rows.Count().ToString() + " Proyecto encontrados");
                         VerifySelectProject(proj["ProjectId"].ToString());
 
-                        string join = Environment.NewLine + " LEFT JOIN " + GLOBAL.CONFIG.DbSystem + ".[dbo].AUD_IMPUESTOSRETENCIONES IR ON IR.IDCOMPROBANTE = GM.NUM_DOC ";
-                        join = join + " " + Environment.NewLine + " LEFT JOIN " + GLOBAL.CONFIG.DbSystem + ".[dbo].AUD_IMPUESTOSTRASLADOS IT ON IT.IDCOMPROBANTE = GM.NUM_DOC ";
+                        // Retenciones y traslados sumados por comprobante antes del join, para que uno no multiplique las filas del otro
+                        string join = Environment.NewLine + " LEFT JOIN (SELECT IDCOMPROBANTE, SUM(CASE WHEN IMPUESTO =''ISR''THEN IMPORTE ELSE 0 END) AS ISR, SUM(CASE WHEN IMPUESTO =''IVA''THEN IMPORTE ELSE 0 END) AS IVA FROM " + GLOBAL.CONFIG.DbSystem + ".[dbo].AUD_IMPUESTOSRETENCIONES GROUP BY IDCOMPROBANTE) IR ON IR.IDCOMPROBANTE = GM.NUM_DOC ";
+                        join = join + " " + Environment.NewLine + " LEFT JOIN (SELECT IDCOMPROBANTE, SUM(CASE WHEN IMPUESTO =''IEPS''THEN IMPORTE ELSE 0 END) AS IEPS, SUM(CASE WHEN IMPUESTO =''IVA''THEN IMPORTE ELSE 0 END) AS IVA FROM " + GLOBAL.CONFIG.DbSystem + ".[dbo].AUD_IMPUESTOSTRASLADOS GROUP BY IDCOMPROBANTE) IT ON IT.IDCOMPROBANTE = GM.NUM_DOC ";
 
-                        string conp = " Sum(CASE WHEN IR.IMPUESTO =''ISR''THEN IR.IMPORTE ELSE 0 END)AS ''ISR_R'',"+ Environment.NewLine
-                            +"sum(CASE WHEN IR.IMPUESTO =''IVA''THEN IR.IMPORTE ELSE 0 END) AS ''IVA_R'',"+ Environment.NewLine
-                            +"SUM(CASE WHEN IT.IMPUESTO =''IEPS''THEN IT.IMPORTE ELSE 0 END) AS ''IEPS_T'', " + Environment.NewLine
-                            +" SUM(CASE WHEN IT.IMPUESTO =''IVA''THEN IT.IMPORTE ELSE 0 END) AS ''IVA_T'' ";
+                        string conp = " Sum(ISNULL(IR.ISR, 0))AS ''ISR_R'',"+ Environment.NewLine
+                            +"sum(ISNULL(IR.IVA, 0)) AS ''IVA_R'',"+ Environment.NewLine
+                            +"SUM(ISNULL(IT.IEPS, 0)) AS ''IEPS_T'', " + Environment.NewLine
+                            +" SUM(ISNULL(IT.IVA, 0)) AS ''IVA_T'' ";
 
                         ConConceptos = ConConceptos + string.Format(@"Select GM.UUIDSAT, STUFF(( SELECT '' | ''+det.descripcion FROM {0}.[dbo].dbdet'+@Enc{1}+' det " +
                                                " WHERE det.num_doc = en.NUM_DOC FOR XML PATH('''') ),1,1,'''') As Conceptos {2} ", GLOBAL.CONFIG.DbSystem,i, System.Environment.NewLine);

@@ -64,6 +64,8 @@ namespace BlackListsNET
 
                     if (arrArguments.Length > 2)
                     {
+                        // Clave "-": se lee de la entrada estandar, como la envia Laucher
+                        if (arrArguments[2] == "-") arrArguments[2] = Console.In.ReadLine();
                         // Verificar el usuario
                         if (CLS_USUARIO.ExistUsuario_(arrArguments[1], arrArguments[2]))
                             GLOBAL.gUsuario = CLS_USUARIO.GetUsuaurioByLogin_(arrArguments[1]);
