@@ -35,8 +35,8 @@ namespace BlackListsNET.Forms
             this.ResultGridView = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.ribbonPage1 = new DevExpress.XtraBars.Ribbon.RibbonPage();
             this.ribbonPageGroup1 = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
-            this.barButtonItem1 = new DevExpress.XtraBars.BarButtonItem();
-            this.DescXMLarButtonItem = new DevExpress.XtraBars.BarButtonItem();
+            this.VerXMLBarButtonItem = new DevExpress.XtraBars.BarButtonItem();
+            this.DescXMLBarButtonItem = new DevExpress.XtraBars.BarButtonItem();
             this.VerPDFBarButtonItem = new DevExpress.XtraBars.BarButtonItem();
             this.ExportarExcelBarButtonItem = new DevExpress.XtraBars.BarButtonItem();
             this.layoutControl1 = new DevExpress.XtraLayout.LayoutControl();
@@ -67,9 +67,9 @@ namespace BlackListsNET.Forms
             this.RibbonControl.ExpandCollapseItem.Id = 0;
             this.RibbonControl.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
             this.RibbonControl.ExpandCollapseItem,
-            this.barButtonItem1,
+            this.VerXMLBarButtonItem,
             this.ExportarExcelBarButtonItem,
-            this.DescXMLarButtonItem,
+            this.DescXMLBarButtonItem,
             this.VerPDFBarButtonItem,
             this.DescPDFBarButtonItem});
             this.RibbonControl.MaxItemId = 15;
@@ -139,30 +139,30 @@ namespace BlackListsNET.Forms
             // 
             // ribbonPageGroup1
             // 
-            this.ribbonPageGroup1.ItemLinks.Add(this.barButtonItem1);
-            this.ribbonPageGroup1.ItemLinks.Add(this.DescXMLarButtonItem);
+            this.ribbonPageGroup1.ItemLinks.Add(this.VerXMLBarButtonItem);
+            this.ribbonPageGroup1.ItemLinks.Add(this.DescXMLBarButtonItem);
             this.ribbonPageGroup1.ItemLinks.Add(this.VerPDFBarButtonItem);
             this.ribbonPageGroup1.ItemLinks.Add(this.DescPDFBarButtonItem);
             this.ribbonPageGroup1.Name = "ribbonPageGroup1";
             this.ribbonPageGroup1.Text = "Herramientas";
             // 
-            // barButtonItem1
+            // VerXMLBarButtonItem
             // 
-            this.barButtonItem1.Caption = "VerXML";
-            this.barButtonItem1.Id = 9;
-            this.barButtonItem1.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("barButtonItem1.ImageOptions.SvgImage")));
-            this.barButtonItem1.Name = "barButtonItem1";
-            this.barButtonItem1.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.All;
-            this.barButtonItem1.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem1_ItemClick);
+            this.VerXMLBarButtonItem.Caption = "VerXML";
+            this.VerXMLBarButtonItem.Id = 9;
+            this.VerXMLBarButtonItem.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("VerXMLBarButtonItem.ImageOptions.SvgImage")));
+            this.VerXMLBarButtonItem.Name = "VerXMLBarButtonItem";
+            this.VerXMLBarButtonItem.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.All;
+            this.VerXMLBarButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.VerXMLBarButtonItem_ItemClick);
             // 
-            // DescXMLarButtonItem
+            // DescXMLBarButtonItem
             // 
-            this.DescXMLarButtonItem.Caption = "Descargar XML";
-            this.DescXMLarButtonItem.Id = 12;
-            this.DescXMLarButtonItem.ImageOptions.Image = ((System.Drawing.Image)(resources.GetObject("DescXMLarButtonItem.ImageOptions.Image")));
-            this.DescXMLarButtonItem.ImageOptions.LargeImage = ((System.Drawing.Image)(resources.GetObject("DescXMLarButtonItem.ImageOptions.LargeImage")));
-            this.DescXMLarButtonItem.Name = "DescXMLarButtonItem";
-            this.DescXMLarButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DescXMLarButtonItem_ItemClick);
+            this.DescXMLBarButtonItem.Caption = "Descargar XML";
+            this.DescXMLBarButtonItem.Id = 12;
+            this.DescXMLBarButtonItem.ImageOptions.Image = ((System.Drawing.Image)(resources.GetObject("DescXMLBarButtonItem.ImageOptions.Image")));
+            this.DescXMLBarButtonItem.ImageOptions.LargeImage = ((System.Drawing.Image)(resources.GetObject("DescXMLBarButtonItem.ImageOptions.LargeImage")));
+            this.DescXMLBarButtonItem.Name = "DescXMLBarButtonItem";
+            this.DescXMLBarButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DescXMLBarButtonItem_ItemClick);
             // 
             // VerPDFBarButtonItem
             // 
@@ -221,8 +221,8 @@ namespace BlackListsNET.Forms
             // 
             this.DescPDFBarButtonItem.Caption = "Descargar PDF";
             this.DescPDFBarButtonItem.Id = 14;
-            this.DescPDFBarButtonItem.ImageOptions.Image = ((System.Drawing.Image)(resources.GetObject("barButtonItem2.ImageOptions.Image")));
-            this.DescPDFBarButtonItem.ImageOptions.LargeImage = ((System.Drawing.Image)(resources.GetObject("barButtonItem2.ImageOptions.LargeImage")));
+            this.DescPDFBarButtonItem.ImageOptions.Image = ((System.Drawing.Image)(resources.GetObject("DescPDFBarButtonItem.ImageOptions.Image")));
+            this.DescPDFBarButtonItem.ImageOptions.LargeImage = ((System.Drawing.Image)(resources.GetObject("DescPDFBarButtonItem.ImageOptions.LargeImage")));
             this.DescPDFBarButtonItem.Name = "DescPDFBarButtonItem";
             this.DescPDFBarButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.DescPDFBarButtonItem_ItemClick);
             // 
@@ -254,7 +254,7 @@ namespace BlackListsNET.Forms
 
         #endregion
 
-        private DevExpress.XtraBars.BarButtonItem barButtonItem1;
+        private DevExpress.XtraBars.BarButtonItem VerXMLBarButtonItem;
         private DevExpress.XtraBars.Ribbon.RibbonPage ribbonPage1;
         private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonPageGroup1;
         private DevExpress.XtraLayout.LayoutControl layoutControl1;
@@ -264,7 +264,7 @@ namespace BlackListsNET.Forms
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem1;
         private DevExpress.XtraGrid.Views.Grid.GridView DetalleGridView;
         private DevExpress.XtraBars.BarButtonItem ExportarExcelBarButtonItem;
-        private DevExpress.XtraBars.BarButtonItem DescXMLarButtonItem;
+        private DevExpress.XtraBars.BarButtonItem DescXMLBarButtonItem;
         private DevExpress.XtraBars.BarButtonItem VerPDFBarButtonItem;
         private DevExpress.XtraBars.Ribbon.RibbonPageGroup ribbonPageGroup2;
         private DevExpress.XtraBars.BarButtonItem DescPDFBarButtonItem;

@@ -215,7 +215,7 @@ namespace BlackListsNET.Forms
             }
         }
 
-        private void barButtonItem1_ItemClick(object sender, ItemClickEventArgs e)
+        private void VerXMLBarButtonItem_ItemClick(object sender, ItemClickEventArgs e)
         {
             try
             {
@@ -463,7 +463,7 @@ namespace BlackListsNET.Forms
 
         }
 
-        private void DescXMLarButtonItem_ItemClick(object sender, ItemClickEventArgs e)
+        private void DescXMLBarButtonItem_ItemClick(object sender, ItemClickEventArgs e)
         {
             try
             {
