@@ -35,7 +35,7 @@ namespace BlackListsNET.Forms
         GridCheckBoxRowSelector TempGridCheckMark;
         GridCheckBoxRowSelector TempGridCheckMarkP;
         string idProyectConcentrador;
-        DataSet dsProjec;
+        DataSet dsProjects;
         public string Origen { get; set; }
         public string RFC { get; set; }
 
@@ -301,9 +301,9 @@ namespace BlackListsNET.Forms
                 CompanyBAL = new CLS_CompaniaBAL();
                 CompanyInfo = CompanyBAL.GetCompaniaInfo();
 
-                dsProjec = new DataSet("miDataSet");
+                dsProjects = new DataSet("miDataSet");
                 
-                string miXmlPat = Path.Combine(Environment.CurrentDirectory, "MultiEmpresaConfigHUB.xml");
+                string miXmlPath = Path.Combine(Environment.CurrentDirectory, "MultiEmpresaConfigHUB.xml");
 
                 string result = "";
                 string Encabezado = "";
@@ -318,15 +318,15 @@ namespace BlackListsNET.Forms
                     sqlcondicion = string.Format(@"{2} WHERE GM.ORIGENSAT =''{0}'' AND GM.RFCRECEPTORSAT=''{1}'' AND GM.TIPOCOMPROBANTESAT <>''PAGO'' AND LEN(GM.UUIDSAT)<=36", Origen.Replace("'", "''''"), RFC?.Replace("'", "''''"), Environment.NewLine);
                 }
                 MessageToSplash("Por favor espere...", "Verificando XML Config");
-                if (File.Exists(miXmlPat))
+                if (File.Exists(miXmlPath))
                 {
-                    dsProjec.ReadXml(miXmlPat);
+                    dsProjects.ReadXml(miXmlPath);
                 }
                 int i = 0;
                 string ConConceptos = "";
                 string DelConceptos = "";
                 //Union de consultas
-                foreach (DataTable dt in dsProjec.Tables)
+                foreach (DataTable dt in dsProjects.Tables)
                 {
 
                     DataRow[] rows = dt.Select("RFC ='" + CompanyInfo.Rfc + "'");
