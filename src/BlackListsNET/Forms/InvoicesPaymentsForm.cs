@@ -86,8 +86,7 @@ namespace BlackListsNET.Forms
                 Process _procLorvavex = new Process();
                 _procLorvavex.StartInfo.FileName = Path.Combine(System.Windows.Forms.Application.StartupPath, "BlackListsNET.exe");
                 // La clave no va en la linea de comandos: "-" indica que se lee de la entrada estandar
-                var Arguments = $"{ GLOBAL.gUsuario.Login} - { Funcion} { Project} { Parametros } ";
-                _procLorvavex.StartInfo.Arguments = Arguments;
+                _procLorvavex.StartInfo.Arguments = $"{ GLOBAL.gUsuario.Login} - { Funcion} { Project} { Parametros } ";
                 _procLorvavex.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 _procLorvavex.StartInfo.UseShellExecute = false;
                 _procLorvavex.StartInfo.RedirectStandardInput = true;
@@ -392,11 +391,8 @@ namespace BlackListsNET.Forms
 
                 sql = sql + Environment.NewLine + " drop table #tempgMaestra ')";
 
-                DataTable tempDataTab = new DataTable();
-                
-                tempDataTab.TableName = "Facturas";
                 sql = Encabezado + sql + DelConceptos;
-                tempDataTab = SqlHelper.ExecuteDatatable(sql, GLOBAL.CONFIG.SystemConnectionString);
+                DataTable tempDataTab = SqlHelper.ExecuteDatatable(sql, GLOBAL.CONFIG.SystemConnectionString);
 
                 ResultGridControl.DataSource = tempDataTab;
                 ResultGridView.Columns["Project"].Visible = false;
@@ -467,9 +463,6 @@ namespace BlackListsNET.Forms
         {
             try
             {
-                bEnableEvents = false;
-                this.Cursor = Cursors.WaitCursor;
-
                 bEnableEvents = false;
                 this.Cursor = Cursors.WaitCursor;
 
@@ -547,7 +540,7 @@ namespace BlackListsNET.Forms
                             if (substrings.Length == 0)
                             {
 
-                                System.Windows.Forms.MessageBox.Show(string.Format("No se ha seleccionado XML a descargar."), "", System.Windows.Forms.MessageBoxButtons.OK);
+                                System.Windows.Forms.MessageBox.Show("No se ha seleccionado XML a descargar.", "", System.Windows.Forms.MessageBoxButtons.OK);
                                 return;
                             }
                             if (!string.IsNullOrEmpty(folderpath)) cb.DownloadXMLSubSetAV(ids, CLS_Enums_Info.InvoicesModule.Emitidos, folderpath);
@@ -709,7 +702,7 @@ namespace BlackListsNET.Forms
                             if (substrings.Length == 0)
                             {
 
-                                System.Windows.Forms.MessageBox.Show(string.Format("No se ha seleccionado PDF a descargar."), "", System.Windows.Forms.MessageBoxButtons.OK);
+                                System.Windows.Forms.MessageBox.Show("No se ha seleccionado PDF a descargar.", "", System.Windows.Forms.MessageBoxButtons.OK);
                                 return;
                             }
                             if (!string.IsNullOrEmpty(folderpath)) cb.DownloadPDFSubSetAltoVolumen(ids, CLS_Enums_Info.InvoicesModule.Emitidos, folderpath,
