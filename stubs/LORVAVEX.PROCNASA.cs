@@ -1,6 +1,6 @@
 // Stand-in for the maker's LORVAVEX.PROCNASA framework (GLOBAL, CLS_Config99, CLS_USUARIO, SqlHelper) and
 // LORVAVEX.CLS_Customization, written from BlackListsNET's callers. SQL Server is stood in for by MariaDB:
-// SqlHelper runs the program's T-SQL through MySqlConnector, mapped as shared/GAPS.md lists it.
+// SqlHelper runs the program's T-SQL through MySqlConnector, mapped to the MariaDB dialect.
 using LORVAVEX.PROCNASA.BusinessLayer;
 using LORVAVEX.PROCNASA.Classes;
 using LORVAVEX.PROCNASA.DataAccess;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BlackListsNET.Tests
 {
-    /// <summary>Ver and Descargar XML and PDF of the checked invoices (jobs 5 to 8).</summary>
+    /// <summary>Ver and Descargar XML and PDF of the checked invoices.</summary>
     public class ComprobantesTests : Desktop
     {
         const string First = "AAAAAAAA-0000-0000-0000-000000000001", Second = "AAAAAAAA-0000-0000-0000-000000000002";

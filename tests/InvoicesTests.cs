@@ -10,7 +10,7 @@ using Xunit;
 
 namespace BlackListsNET.Tests
 {
-    /// <summary>The invoices screen (jobs 4 and 9) and the T-SQL mapping that its query rests on.</summary>
+    /// <summary>The invoices screen and the T-SQL mapping that its query rests on.</summary>
     public class InvoicesTests : Desktop
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace BlackListsNET.Tests
 {
-    /// <summary>BlackListsNET.exe started as a user starts it (jobs 1, 2 and 3).</summary>
+    /// <summary>BlackListsNET.exe started as a user starts it.</summary>
     public class ProgramTests : Desktop
     {
         /// <summary>Starts the program in that folder: true when its main window opens, false when it shows a message and ends once it is answered.</summary>
